@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CarLocked : MonoBehaviour {
+
+	public bool carLocked;
+	public int carPrice;
+}
