@@ -15,4 +15,9 @@ public class AdsManager : MonoBehaviour {
 	public void ShowAds(Location location){
 		Debug.Log("ads: " + location);
 	}
+
+	public bool ShowRewardedVideo(){
+		Debug.Log("ads: rewarded video");
+		return true;
+	}
 }

@@ -158,6 +158,22 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void FreeCoinsVideoPaysTheRewardElseShowsNoVideo(){
+		Player.Open("menu");
+		Run("call OnBtnGarage", "call OnBtnFreeCoins");
+		Assert.True(Active("DialogFreeCoins"));
+		Run("call OnBtnShowRewardedVideo");
+		Assert.Equal("money: 1000", Text("Money"));
+		Assert.Equal(1f, Find("Money").GetComponent<Text>().color.r);
+		Run("wait 1");
+		Assert.Equal(0f, Find("Money").GetComponent<Text>().color.r);
+		Player.Open("garage");
+		Run("call OnBtnShowRewardedVideo");
+		Assert.True(Active("DialogNoVideo"));
+		Assert.Equal("money: 1000", Text("Money"));
+	}
+
+	[Fact]
 	public void GarageExitOrEscapeGoesBackToTheMenu(){
 		Player.Open("garage");
 		Run("call OnBtnExit");
@@ -193,6 +209,15 @@ public class GameTests {
 			Assert.True(car.x > 4f && car.z > 4f);
 			Assert.Equal("distance: " + (car.z * 0.001f).ToString("0.000") + " km", Text("Distance"));
 		}
+	}
+
+	[Fact]
+	public void DrivingEarnsMoneyShownAsPlusN(){
+		Player.Open("race");
+		Run("call OnBtnOkSelectedControls", "wait 1.5");
+		Assert.True(PlayerPrefs.GetInt("money") > 0);
+		Assert.Equal("money: " + PlayerPrefs.GetInt("money"), Text("Money"));
+		Assert.StartsWith("+", Text("Reward(Clone)"));
 	}
 
 	[Fact]

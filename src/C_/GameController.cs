@@ -41,6 +41,7 @@ public class GameController : MonoBehaviour {
 	void Start(){
 		playerCarT = playerCar.transform;
 		initDistance= playerCar.transform.position.z;
+		InvokeRepeating("Build", 1f, 1f);
 	}
 
 	void LoadCar(){

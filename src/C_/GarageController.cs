@@ -72,6 +72,12 @@ public class GarageController : MonoBehaviour {
 	}
 
 	public void OnBtnShowRewardedVideo(){
+		if(AdsManager.Instance && AdsManager.Instance.ShowRewardedVideo()){
+			FreeCoinsReward();
+		}
+		else{
+			guiController.ShowDialogNoVideo();
+		}
 	}
 
 	public void OnBtnSelect(){
