@@ -162,15 +162,15 @@ public class GameTests {
 		Player.Open("menu");
 		Run("call OnBtnGarage", "call OnBtnFreeCoins");
 		Assert.True(Active("DialogFreeCoins"));
-		Run("call OnBtnShowRewardedVideo");
-		Assert.Equal("money: 1000", Text("Money"));
+		Run("call OnBtnShowRewardedVideo", "call OnBtnShowRewardedVideo");
+		Assert.Equal("money: 2000", Text("Money"));
 		Assert.Equal(1f, Find("Money").GetComponent<Text>().color.r);
 		Run("wait 1");
 		Assert.Equal(0f, Find("Money").GetComponent<Text>().color.r);
 		Player.Open("garage");
 		Run("call OnBtnShowRewardedVideo");
 		Assert.True(Active("DialogNoVideo"));
-		Assert.Equal("money: 1000", Text("Money"));
+		Assert.Equal("money: 2000", Text("Money"));
 	}
 
 	[Fact]
@@ -218,11 +218,16 @@ public class GameTests {
 		Assert.True(PlayerPrefs.GetInt("money") > 0);
 		Assert.Equal("money: " + PlayerPrefs.GetInt("money"), Text("Money"));
 		Assert.StartsWith("+", Text("Reward(Clone)"));
+		Run("wait 1");
+		Assert.Equal(1f, Find("Money").GetComponent<Text>().color.r);
 	}
 
 	[Fact]
 	public void EscapePausesAndResumesTheRace(){
 		Player.Open("race");
+		Run("key Escape", "key Escape");
+		Assert.True(Active("SelectControls"));
+		Assert.Equal(0f, Time.timeScale);
 		Run("call OnBtnOkSelectedControls", "key Escape");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Active("Pause"));
@@ -234,7 +239,9 @@ public class GameTests {
 	[Fact]
 	public void TrafficSpawnsAheadInColoursDrivesBrakesAndIsTakenAwayBehind(){
 		Player.Open("race");
-		Run("tilt 1", "call OnBtnOkSelectedControls", "wait 0.1");
+		Run("tilt 1", "call OnBtnOkSelectedControls", "wait 1");
+		Assert.Equal(2, Traffic().Length);
+		Run("wait 0.5");
 		GameObject[] traffic = Traffic();
 		Assert.All(traffic, car => Assert.True(car.transform.position.z > 50f));
 		Assert.All(traffic, car => Assert.DoesNotContain(traffic, other => other != car && other.transform.position.x == car.transform.position.x && Math.Abs(other.transform.position.z - car.transform.position.z) < 3.5f));

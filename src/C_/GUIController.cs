@@ -18,13 +18,15 @@ public class GUIController : MonoBehaviour {
 	public GameObject gameOver;
 	public GameObject pauseGUI;
 
-	private int controlTypeIndex;
+	private int controlTypeIndex = -1;
 
 	private Text moneyTxt;
 	private Text distanceTxt;
+	private Color moneyColor;
 
 	void Awake(){
 		moneyTxt = money.GetComponent<Text>();
+		moneyColor = moneyTxt.color;
 		distanceTxt = distance.GetComponent<Text>();
 	}
 
@@ -87,14 +89,14 @@ public class GUIController : MonoBehaviour {
 
 	public void ShowMoney(string message, Color clr){
 		moneyTxt.text = message;
+		StopCoroutine("ChangeColor");
 		StartCoroutine("ChangeColor", clr);
 	}
 
 	IEnumerator ChangeColor(Color clr){
-		Color tmpColor = moneyTxt.color;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 
 	public void ShowDistance(string message){

@@ -118,7 +118,7 @@ public class GameController : MonoBehaviour {
 		guiCtrl.Pause(isPause);
 		if(isPause)
 			Pause();
-		else
+		else if(controlType > -1)
 			Unpause();
 	}
 

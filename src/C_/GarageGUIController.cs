@@ -20,6 +20,11 @@ public class GarageGUIController : MonoBehaviour {
 	public Text moneyTxt;
 
 	private string prefacePrice = "price : ";
+	private Color moneyColor;
+
+	void Awake(){
+		moneyColor = moneyTxt.color;
+	}
 	
 	public void CarLocked(bool locked){ 
 		selectBtn.SetActive(!locked);
@@ -60,14 +65,14 @@ public class GarageGUIController : MonoBehaviour {
 
 	public void ShowMoney(string message, Color clr){
 		moneyTxt.text = message;
+		StopCoroutine("ChangeColor");
 		StartCoroutine("ChangeColor", clr);
 	}
 	
 	IEnumerator ChangeColor(Color clr){
-		Color tmpColor = moneyTxt.color;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 
 }

@@ -13,7 +13,7 @@ public class TrafficSpawner : MonoBehaviour {
 	private Transform playerTransform;
 	private GameObject[] poolContent;//сам пул
 	private int globalIndexOfPoolObject;//информация о следующем спауне
-	private float nextPos = 1000f;
+	private float nextPos = float.MinValue;
 	
 	void Awake(){
 		myTransform = transform;
@@ -40,7 +40,7 @@ public class TrafficSpawner : MonoBehaviour {
 	}
 
 	void Spawn(){
-		if(myTransform.position.z > nextPos){
+		if(myTransform.position.z < nextPos){
 			return;
 		}
 		if(playerTransform && poolContent.Length > 0){

@@ -112,7 +112,7 @@ namespace UnityEngine {
 		}
 
 		//Calls a method of this name, private ones too, converting a typed argument; runs a returned coroutine
-		internal void Call(string method, object arg = null){
+		internal void Call(string method, object arg = null, string routine = null){
 			Type type = GetType();
 			if(!methods.TryGetValue((type, method), out MethodInfo m)){
 				m = methods[(type, method)] = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == method);
@@ -121,7 +121,7 @@ namespace UnityEngine {
 			ParameterInfo[] p = m.GetParameters();
 			object[] args = p.Length == 0 ? null : new[]{ Convert.ChangeType(arg, p[0].ParameterType, CultureInfo.InvariantCulture) };
 			if(m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null) is IEnumerator e){
-				((MonoBehaviour)this).StartCoroutine(e);
+				((MonoBehaviour)this).Run(e, routine);
 			}
 		}
 	}
@@ -130,7 +130,8 @@ namespace UnityEngine {
 		class Routine { public MonoBehaviour owner; public IEnumerator e; public float at; public string invoke; }
 		static List<Routine> routines = new List<Routine>();
 
-		public void StartCoroutine(string method, object value = null){ Call(method, value); }
+		public void StartCoroutine(string method, object value = null){ Call(method, value, method); }
+		public void StopCoroutine(string method){ CancelInvoke(method); }
 		public void StartCoroutine(IEnumerator routine){ Run(routine, null); }
 		public void Invoke(string method, float time){ InvokeRepeating(method, time, -1f); }
 		public void InvokeRepeating(string method, float time, float repeatRate){ Run(Repeat(method, time, repeatRate), method); }
@@ -145,7 +146,7 @@ namespace UnityEngine {
 			}
 		}
 
-		void Run(IEnumerator e, string invoke){
+		internal void Run(IEnumerator e, string invoke){
 			Routine r = new Routine{ owner = this, e = e, invoke = invoke };
 			routines.Add(r);
 			Step(r);
