@@ -41,7 +41,7 @@ public class GameController : MonoBehaviour {
 	void Start(){
 		playerCarT = playerCar.transform;
 		initDistance= playerCar.transform.position.z;
-		InvokeRepeating("Build", 1f, 1f);
+		InvokeRepeating("EarnMoney", 1f, 1f);
 	}
 
 	void LoadCar(){
@@ -68,7 +68,7 @@ public class GameController : MonoBehaviour {
 			Unpause();
 	}
 
-	void Build(){
+	void EarnMoney(){
 		float money_ = rewardMoney * 0.01f * rate * carController.CurrentSpeed;
 		rate += 0.1f;
 		guiCtrl.ShowFloatingMessage ("+" + money_.ToString("0."));
