@@ -39,8 +39,7 @@ public class ToggleControls : MonoBehaviour {
 	}
 
 	public void OnBtnOkSelectedControls(){
-		GameObject GameControllerGO = GameObject.FindGameObjectWithTag("MAIN");
-		GameController gameCtrl = GameControllerGO.GetComponent<GameController>();
+		GameController gameCtrl = GameObject.FindGameObjectWithTag("MAIN").GetComponent<GameController>();
 		gameCtrl.SetControlType(controlType);
 	}
 }

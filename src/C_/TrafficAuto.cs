@@ -24,8 +24,7 @@ public class TrafficAuto : MonoBehaviour {
 	void OnEnable(){
 		if(changeColor){
 			Vector4 randomColor = new Vector4(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f), 1);
-			Color color = randomColor;
-			renderer.material.SetColor("_CarColor", color);
+			renderer.material.SetColor("_CarColor", randomColor);
 		}
 	}
 
